@@ -487,6 +487,7 @@ namespace FileAssociationer
                 rk.SetValue(Guid.NewGuid().ToString(), filePath, RegistryValueKind.String);
 
                 rk.Close();
+                return true;
 
             }
             catch (Exception e)

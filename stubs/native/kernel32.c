@@ -23,7 +23,6 @@ int CreateProcess(const char *app, const char *cmdline, void *pSec, void *tSec, 
 {
     char path[PATH_MAX], args[4096], *argv[64];
     int argc = 0;
-    if (!app) return 0;
     snprintf(path, sizeof path, "%s", app);
     to_slashes(path);
     if (access(path, R_OK) != 0) return 0;
@@ -47,7 +46,6 @@ int CreateProcess(const char *app, const char *cmdline, void *pSec, void *tSec, 
     pid_t pid = fork();
     if (pid < 0) return 0;
     if (pid == 0) {
-        if (dir && chdir(dir) != 0) _exit(127);
         execvp("mono", argv);
         _exit(127);
     }

@@ -9,8 +9,6 @@ namespace SFTA
     {
         static int Main(string[] args)
         {
-            if (args.Length < 2)
-                return 1;
             RegistryKey choice = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\FileExts\" + args[0] + @"\UserChoice");
             choice.SetValue("ProgId", args[1]);
             choice.Close();

@@ -26,7 +26,7 @@ int CreateProcess(const char *app, const char *cmdline, void *pSec, void *tSec, 
     snprintf(path, sizeof path, "%s", app);
     to_slashes(path);
     if (access(path, R_OK) != 0) return 0;
-    snprintf(args, sizeof args, "%s", cmdline ? cmdline : "");
+    snprintf(args, sizeof args, "%s", cmdline);
     argv[argc++] = "mono";
     argv[argc++] = path;
     for (char *p = args; *p && argc < 63;) {

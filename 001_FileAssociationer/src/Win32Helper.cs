@@ -33,22 +33,21 @@ namespace FileAssociationer
             public uint fMask;
             public IntPtr hwnd;
             /// <summary>
-            /// ShellExecuteEx is declared without a CharSet, so the ANSI entry point is bound.
-            /// These strings must stay LPStr to match it, and names outside the ANSI code page do
-            /// not survive the conversion.
+            /// ShellExecuteEx is declared with CharSet.Auto, so the Unicode entry point is bound on
+            /// Windows. These strings are LPTStr to match it, so any file name survives.
             /// </summary>
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.LPTStr)]
             public string lpVerb;
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.LPTStr)]
             public string lpFile;
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.LPTStr)]
             public string lpParameters;
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.LPTStr)]
             public string lpDirectory;
             public int nShow;
             public IntPtr hInstApp;
             public IntPtr lpIDList;
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.LPTStr)]
             public string lpClass;
             public IntPtr hkeyClass;
             public uint dwHotKey;
@@ -62,7 +61,7 @@ namespace FileAssociationer
         /// shell menu rather than a registered command, and it needs this mask to be found.
         /// </summary>
         private const uint SEE_MASK_INVOKEIDLIST = 12;
-        [DllImport("shell32.dll")]
+        [DllImport("shell32.dll", CharSet = CharSet.Auto)]
         private static extern bool ShellExecuteEx(ref SHELLEXECUTEINFO lpExecInfo);
 
         [DllImport("User32.dll", CharSet = CharSet.Auto, SetLastError = true)]
@@ -407,7 +406,7 @@ namespace FileAssociationer
                 rk1.SetValue(assembly.Name, @"SOFTWARE\" + assembly.Name + @"\Capabilities");
                 rk1.Close();
 
-                Registry.ClassesRoot.SetValue(@".pdf", assembly.Name + ".pdf.1");
+                Registry.SetValue(@"HKEY_CLASSES_ROOT\.pdf", "", assembly.Name + ".pdf.1");
                 // When isDefault is true the per-user choice is set; when false it is only
                 // removed. The machine-wide registration above is written in both cases.
                 if (isDefault)
@@ -423,12 +422,17 @@ namespace FileAssociationer
                         // For an assembly named X the arguments are ".pdf" "X.pdf.1": the
                         // extension and the ProgId to select.
                         string para = " \".pdf\" \"" + assembly.Name + ".pdf.1\"";
-                        // This relative path is resolved against the current working directory,
-                        // not the executable's folder.
-                        CreateProcess(@"Resources\exe\SFTA.exe", para, ref pSec, ref tSec, false, 0, IntPtr.Zero, null, ref si, out pi);
+                        // The helper is found in the executable's folder, and a failed start
+                        // returns false before any wait.
+                        if (!CreateProcess(Directory.GetParent(Assembly.GetExecutingAssembly().Location).FullName + @"\Resources\exe\SFTA.exe", para, ref pSec, ref tSec, false, 0, IntPtr.Zero, null, ref si, out pi))
+                        {
+                            return false;
+                        }
                         // The wait lasts at most 3000 ms, and the method reports success whether
                         // or not the helper has finished.
                         WaitForSingleObject(pi.hProcess, 3000);
+                        CloseHandle(pi.hProcess);
+                        CloseHandle(pi.hThread);
                     }
                     else
                     {
@@ -445,10 +449,12 @@ namespace FileAssociationer
                 }
                 else//删除关联
                 {
-                    // A missing .pdf key, UserChoice key or ProgId value throws on the next line,
+                    // A missing .pdf key, UserChoice key or ProgId value throws on the next lines,
                     // and the method then returns false through the catch.
                     RegistryKey rk2 = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\FileExts\.pdf", true);
-                    string data = rk2.OpenSubKey("UserChoice").GetValue("ProgId").ToString();
+                    RegistryKey choice = rk2.OpenSubKey("UserChoice");
+                    string data = choice.GetValue("ProgId").ToString();
+                    choice.Close();
                     // UserChoice is deleted only when it names this app, either by this ProgId or
                     // by the fixed company-and-product ProgId, so another program's choice
                     // survives.
@@ -585,6 +591,7 @@ namespace FileAssociationer
                 {
                     //判断允许值是否为程序本身，如果是，则是默认程序，反之不是
                     string value = data.GetValue("ProgId").ToString();
+                    data.Close();
                     // Three ProgIds count as this app: the fixed company-and-product string, the
                     // name built from the assembly attributes, and <assembly name>.pdf.1 as
                     // written by RegisterDefaultApp.
@@ -592,7 +599,6 @@ namespace FileAssociationer
                     {
                         return true;
                     }
-                    data.Close();
                     if (value == assembly.Name + ".pdf.1")
                     {
                         return true;
@@ -640,11 +646,11 @@ namespace FileAssociationer
                 {
                     //判断允许值是否为程序本身，如果是，则是默认程序，反之不是
                     string value = data.GetValue("ProgId").ToString();
+                    data.Close();
                     if (value == "PDF Technologies, Inc..PDF Reader Pro" || value == AppCompany)
                     {
                         return true;
                     }
-                    data.Close();
                     // This matches the ProgId that RegisterDefaultApp1 writes for the same
                     // AppName.
                     if (value == AppName + ".pdf.1")
@@ -730,7 +736,7 @@ namespace FileAssociationer
                 rk1.SetValue(AppName, @"SOFTWARE\" + AppName + @"\Capabilities");
                 rk1.Close();
 
-                Registry.ClassesRoot.SetValue(@".pdf", AppName + ".pdf.1");
+                Registry.SetValue(@"HKEY_CLASSES_ROOT\.pdf", "", AppName + ".pdf.1");
                 if (isDefault)
                 {
                     if (isUseQuickAndProgressBar)
@@ -751,6 +757,8 @@ namespace FileAssociationer
                         // The wait lasts at most 3000 ms, and true is returned whether or not the
                         // helper has finished by then.
                         WaitForSingleObject(pi.hProcess, 3000);
+                        CloseHandle(pi.hProcess);
+                        CloseHandle(pi.hThread);
                     }
                     else
                     {
@@ -767,7 +775,9 @@ namespace FileAssociationer
                     RegistryKey rk2 = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\FileExts\.pdf", true);
                     // A missing .pdf key, UserChoice key or ProgId value throws here and ends in
                     // the catch, which logs it and returns false.
-                    string data = rk2.OpenSubKey("UserChoice").GetValue("ProgId").ToString();
+                    RegistryKey choice = rk2.OpenSubKey("UserChoice");
+                    string data = choice.GetValue("ProgId").ToString();
+                    choice.Close();
                     if (data == AppName + ".pdf.1" || data == "PDF Technologies, Inc..PDF Reader Pro")
                     {
 

@@ -90,3 +90,6 @@ unsigned GetModuleFileName(void *module, char *buf, int size)
 }
 
 void ExitProcess(unsigned code) { _exit(code); }
+
+/* The handles that CreateProcess gives are process ids, which hold nothing to release. */
+int CloseHandle(void *handle) { return handle != NULL; }

@@ -122,6 +122,10 @@ namespace FileAssociationer.Tests
             string home = NewHome();
             string[] output = Run(home, Bin, Caller, "register:true", "isdefault", "register:false", "isdefault");
             Assert.Equal(new[] { "True", "True", "True", "False" }, output);
+
+            // The helper is found beside the program, whatever the working directory.
+            string elsewhere = NewHome();
+            Assert.Equal(new[] { "True", "True" }, Run(elsewhere, elsewhere, Caller, "register:true", "isdefault"));
         }
 
         [Fact]

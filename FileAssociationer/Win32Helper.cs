@@ -331,14 +331,13 @@ namespace FileAssociationer
         /// <returns></returns>
         public static bool RegisterDefaultApp(bool isDefault)
         {
-            //初始化启用快速启动和更好的进度条
-            bool isUseQuickAndProgressBar = false;
+            bool isWindows8OrLater = false;
             // This is true from version 6.2 on (Windows 8 and later). Versions 6.1 and below take
             // the branch that writes UserChoice directly. Under .NET Framework without a manifest,
             // newer systems report 6.2, which also passes.
             if (Environment.OSVersion.Version.Major > 6 || (Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor > 1))
             {
-                isUseQuickAndProgressBar = true;
+                isWindows8OrLater = true;
             }
             try
             {
@@ -364,19 +363,19 @@ namespace FileAssociationer
                 rk.Close();
 
                 //写 HKEY_CLASSES_ROOT/Assembly.Name//创建HKEY_CLASSES_ROOT下AssemblyName.pdf.1
-                RegistryKey reky = Registry.ClassesRoot.CreateSubKey(assembly.Name + ".pdf.1");
+                RegistryKey progIdKey = Registry.ClassesRoot.CreateSubKey(assembly.Name + ".pdf.1");
                 //创建AssemblyName下的 逆转  Shell/Open/Command  键
-                if (reky == null)
+                if (progIdKey == null)
                     return false;
                 // The ProgId key and its open command are written before any UserChoice or
                 // FileAssociations entry names them.
-                reky.SetValue("", assembly.Name);
-                RegistryKey reky1 = reky.CreateSubKey(@"Shell\Open\Command");
+                progIdKey.SetValue("", assembly.Name);
+                RegistryKey commandKey = progIdKey.CreateSubKey(@"Shell\Open\Command");
                 // The shell replaces %1 with the opened file's path. For example, an assembly at
                 // C:\A\X.exe gives: C:\A\X.exe "%s"  "%1".
-                reky1.SetValue("", Assembly.GetExecutingAssembly().Location + " \"%s\"  \"%1\"");
-                reky1.Close();
-                reky.Close();
+                commandKey.SetValue("", Assembly.GetExecutingAssembly().Location + " \"%s\"  \"%1\"");
+                commandKey.Close();
+                progIdKey.Close();
 
                 // RegisteredApplications below points to Capabilities under this key, and its
                 // FileAssociations maps .pdf to the ProgId.
@@ -390,9 +389,9 @@ namespace FileAssociationer
                 fileAssociations.SetValue(".pdf", assembly.Name + ".pdf.1");
                 fileAssociations.Close();
 
-                RegistryKey applicationName = clientrk.CreateSubKey(@"Capabilities", true);
-                applicationName.SetValue("ApplicationDescription", assembly.Name);
-                applicationName.Close();
+                RegistryKey capabilities = clientrk.CreateSubKey(@"Capabilities", true);
+                capabilities.SetValue("ApplicationDescription", assembly.Name);
+                capabilities.Close();
                 clientrk.Close();
 
                 // Listing the Capabilities path here makes the app appear among the shell's
@@ -411,7 +410,7 @@ namespace FileAssociationer
                 // removed. The machine-wide registration above is written in both cases.
                 if (isDefault)
                 {
-                    if (isUseQuickAndProgressBar)
+                    if (isWindows8OrLater)
                     {
                         PROCESS_INFORMATION pi = new PROCESS_INFORMATION();
                         STARTUPINFO si = new STARTUPINFO();
@@ -678,11 +677,10 @@ namespace FileAssociationer
             // example, an entry assembly in C:\Apps\R gives AppFullName C:\Apps\R and AppLocation
             // C:\Apps\R plus that file name.
             AppLocation = (AppFullName = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location)) + @"\PDFReaderProWin.exe";
-            //初始化启用快速启动和更好的进度条
-            bool isUseQuickAndProgressBar = false;
+            bool isWindows8OrLater = false;
             if (Environment.OSVersion.Version.Major > 6 || (Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor > 1))
             {
-                isUseQuickAndProgressBar = true;
+                isWindows8OrLater = true;
             }
             try
             {
@@ -703,15 +701,15 @@ namespace FileAssociationer
                 rk.Close();
 
                 //写 HKEY_CLASSES_ROOT/AppName.pdf.1//创建HKEY_CLASSES_ROOT下AppName.pdf.1
-                RegistryKey reky = Registry.ClassesRoot.CreateSubKey(AppName + ".pdf.1");
+                RegistryKey progIdKey = Registry.ClassesRoot.CreateSubKey(AppName + ".pdf.1");
                 //创建AppName.pdf.1下的 逆转  Shell/Open/Command  键
-                if (reky == null)
+                if (progIdKey == null)
                     return false;
-                reky.SetValue("", AppName);
-                RegistryKey reky1 = reky.CreateSubKey(@"Shell\Open\Command");
-                reky1.SetValue("", AppLocation + " \"%s\"  \"%1\"");
-                reky1.Close();
-                reky.Close();
+                progIdKey.SetValue("", AppName);
+                RegistryKey commandKey = progIdKey.CreateSubKey(@"Shell\Open\Command");
+                commandKey.SetValue("", AppLocation + " \"%s\"  \"%1\"");
+                commandKey.Close();
+                progIdKey.Close();
 
                 RegistryKey clientrk = Registry.LocalMachine.CreateSubKey(@"Software\" + AppName);
 
@@ -723,9 +721,9 @@ namespace FileAssociationer
                 fileAssociations.SetValue(".pdf", AppName + ".pdf.1");
                 fileAssociations.Close();
 
-                RegistryKey application = clientrk.CreateSubKey(@"Capabilities", true);
-                application.SetValue("ApplicationDescription", AppName);
-                application.Close();
+                RegistryKey capabilities = clientrk.CreateSubKey(@"Capabilities", true);
+                capabilities.SetValue("ApplicationDescription", AppName);
+                capabilities.Close();
                 clientrk.Close();
 
                 RegistryKey rk1 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\RegisteredApplications", true);
@@ -739,7 +737,7 @@ namespace FileAssociationer
                 Registry.SetValue(@"HKEY_CLASSES_ROOT\.pdf", "", AppName + ".pdf.1");
                 if (isDefault)
                 {
-                    if (isUseQuickAndProgressBar)
+                    if (isWindows8OrLater)
                     {
                         PROCESS_INFORMATION pi = new PROCESS_INFORMATION();
                         STARTUPINFO si = new STARTUPINFO();

@@ -232,9 +232,9 @@ namespace PDFSettings
         /// exists.
         /// </summary>
         public DefaultAnnotProperty GetAnnotProperty(AnnotArgsType annotToolType)
-            => this.AsEnumerable().Where(x => x.AnnotToolType == annotToolType).FirstOrDefault();
+            => this.Where(x => x.AnnotToolType == annotToolType).FirstOrDefault();
         public DefaultAnnotProperty GetAnnotProperty(AnnotArgsType annotToolType, string saveKey)
-            => this.AsEnumerable().Where(x => x.AnnotToolType == annotToolType && x.SaveKey == saveKey).FirstOrDefault();
+            => this.Where(x => x.AnnotToolType == annotToolType && x.SaveKey == saveKey).FirstOrDefault();
 
         /// <summary>
         /// Keeps one entry per tool type and SaveKey. A null annotProperty throws when SaveKey is
@@ -249,13 +249,13 @@ namespace PDFSettings
             {
                 // ToArray makes a copy, so removing items in the loop below does not modify the
                 // collection being enumerated.
-                arr = this.AsEnumerable().Where(x => x.AnnotToolType == annotProperty.AnnotToolType && x.SaveKey == annotProperty.SaveKey).ToArray();
+                arr = this.Where(x => x.AnnotToolType == annotProperty.AnnotToolType && x.SaveKey == annotProperty.SaveKey).ToArray();
             }
             else
             {
                 // With a null or empty SaveKey, every entry of that tool type is removed,
                 // including keyed ones, before the new one is added.
-                arr = this.AsEnumerable().Where(x => x.AnnotToolType == annotProperty.AnnotToolType).ToArray();
+                arr = this.Where(x => x.AnnotToolType == annotProperty.AnnotToolType).ToArray();
             }
             foreach (DefaultAnnotProperty item in arr)
             {
